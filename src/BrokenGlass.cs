@@ -33,7 +33,7 @@ public class BrokenGlass : BrokenObject
     //! @seealso BrokenObject::InitAndTrigger
     public override void InitAndTrigger(float life, EnumObjectFate fate, Transform origin)
     {
-        life = (this.life);
+        this.life = life;
         objectFate = fate;
 
         // init

@@ -1,0 +1,7 @@
+//! What happens to a broken object once its lifetime is over.
+public enum EnumObjectFate
+{
+    DestroyWhenDone,
+    ResetAndHide,
+    DoNothing
+}
