@@ -23,7 +23,10 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => $"{name} ({GetType().Name})";
 
-        /// <summary>Clones the GameObject of original, with its children and components, into the active scene.</summary>
+        /// <summary>
+        /// Clones the GameObject of original, with its children and components, into the active scene.
+        /// Public fields are copied, as Unity copies serialized fields; the others keep their initial values.
+        /// </summary>
         public static T Instantiate<T>(T original) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
