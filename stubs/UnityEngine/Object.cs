@@ -33,7 +33,6 @@ namespace UnityEngine
             var clones = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject clone = Engine.Clone(source, null, clones);
             clone.name = source.name + "(Clone)";
-            clone.transform.localScale = source.transform.localScale;
             clone.transform.rotation = source.transform.rotation;
             clone.transform.position = source.transform.position;
             foreach (var pair in clones)
