@@ -154,11 +154,17 @@ namespace UnityEngine
 
         internal static void Kill(Object obj)
         {
+            MarkDestroyed(obj);
+            routines.RemoveAll(r => r.owner.destroyed);
+        }
+
+        static void MarkDestroyed(Object obj)
+        {
             if (obj.destroyed) return;
             obj.destroyed = true;
             if (obj is GameObject g)
             {
-                foreach (Transform child in g.transform) Kill(child.gameObject);
+                foreach (Transform child in g.transform) MarkDestroyed(child.gameObject);
                 foreach (Component c in g.components) c.destroyed = true;
                 g.transform.Attach(null);
                 objects.Remove(g);
@@ -167,7 +173,6 @@ namespace UnityEngine
             {
                 c.gameObject.components.Remove(c);
             }
-            routines.RemoveAll(r => r.owner.destroyed);
         }
 
         /// <summary>Makes a scene's objects; Awake runs once all of them are made, as after a scene load.</summary>
