@@ -73,5 +73,6 @@ public class BrokenGlass : BrokenObject
 
         // Re-init to the animations
         animator.SetBool(animationVariable, false);
+        gameObject.SetActive(false);
     }
 }

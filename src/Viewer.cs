@@ -329,7 +329,7 @@ return null;
 	}
 	/// <summary>
 	/// Vehicles 0 and 1 share a base level, and vehicles 2, 3 and 4 add 2, 1 and 3. Level 3 with
-	/// vehicle 3 gives 10 + 1 = 11.
+	/// vehicle 3 gives 10 + 1 = 11. Vehicle 5 loads level 10 from every level, as in Level1.
 	/// </summary>
 	public void Level2(){
 		if(activeObjectIdx < 2){
@@ -341,6 +341,8 @@ return null;
 		LoadLevel.levelIndex = 7;
 		}else if(activeObjectIdx == 4){
 		LoadLevel.levelIndex = 9;
+		}else if(activeObjectIdx == 5){
+		LoadLevel.levelIndex = 10;
 		}
 		SceneManager.LoadSceneAsync(1);
 	}
@@ -354,6 +356,8 @@ return null;
 		LoadLevel.levelIndex = 11;
 		}else if(activeObjectIdx == 4){
 		LoadLevel.levelIndex = 13;
+		}else if(activeObjectIdx == 5){
+		LoadLevel.levelIndex = 10;
 		}
 		SceneManager.LoadSceneAsync(1);
 	}
@@ -367,6 +371,8 @@ return null;
 		LoadLevel.levelIndex = 15;
 		}else if(activeObjectIdx == 4){
 		LoadLevel.levelIndex = 17;
+		}else if(activeObjectIdx == 5){
+		LoadLevel.levelIndex = 10;
 		}
 		SceneManager.LoadSceneAsync(1);
 	}

@@ -202,6 +202,19 @@ public class LevelTests : SceneTest
         Assert.Equal(1, EVP.VehicleManager.defaultVehicle);
         Assert.Equal(6, LoadLevel.levelIndex);
     }
+
+    [Fact]
+    public void TheSixthVehicleReplacesAnEarlierChoiceInEveryLevel()
+    {
+        Launch();
+        var viewer = Get<Viewer>("Viewer");
+        viewer.Level2();
+        for (int i = 0; i < 5; i++) viewer.Next();
+
+        viewer.Level4();
+
+        Assert.Equal(10, LoadLevel.levelIndex);
+    }
 }
 
 public class GdprTests : SceneTest
