@@ -213,45 +213,45 @@ public class Viewer : MonoBehaviour {
 	/// non-truck name must contain one of these keys. Slots 3 and 4 are left out because trucks use
 	/// them.
 	/// </summary>
-	public Material GetMaterialForCar(string str){
-if(str.Contains("Sedan")){
+	public Material GetMaterialForCar(string vehicleName){
+if(vehicleName.Contains("Sedan")){
 return car_materials[0];
 }
-if(str.Contains("PBR")){
+if(vehicleName.Contains("PBR")){
 return car_materials[1];
 }
-if(str.Contains("Sport")){
+if(vehicleName.Contains("Sport")){
 return car_materials[2];
 }
-if(str.Contains("ICC")){
+if(vehicleName.Contains("ICC")){
 return car_materials[5];
 }
-if(str.Contains("Motor1")){
+if(vehicleName.Contains("Motor1")){
 return car_materials[6];
 }
-if(str.Contains("Motor2")){
+if(vehicleName.Contains("Motor2")){
 return car_materials[7];
 }
 
 return null;
 }
-	public Material GetMaterialForCarRim(string str){
-	if(str.Contains("Sedan")){
+	public Material GetMaterialForCarRim(string vehicleName){
+	if(vehicleName.Contains("Sedan")){
 	return car_rims_materials[0];
 	}
-	if(str.Contains("PBR")){
+	if(vehicleName.Contains("PBR")){
 	return car_rims_materials[1];
 	}
-	if(str.Contains("Sport")){
+	if(vehicleName.Contains("Sport")){
 	return car_rims_materials[2];
 	}
-	if(str.Contains("ICC")){
+	if(vehicleName.Contains("ICC")){
 	return car_rims_materials[5];
 	}
-	if(str.Contains("Motor1")){
+	if(vehicleName.Contains("Motor1")){
 	return car_rims_materials[6];
 	}
-	if(str.Contains("Motor2")){
+	if(vehicleName.Contains("Motor2")){
 	return car_rims_materials[7];
 	}
 
@@ -286,8 +286,8 @@ return null;
 	/// Case-sensitive substring tests. Any name containing "Motor" passes, not only Motor1 and
 	/// Motor2.
 	/// </summary>
-	public bool CanColor(string stri){
-		return (stri.Contains("Sedan")) || (stri.Contains("Motor")) || (stri.Contains("ICC")) || (stri.Contains("PBR")) || (stri.Contains("Sport")) || (stri.Contains("Truck"));
+	public bool CanColor(string vehicleName){
+		return (vehicleName.Contains("Sedan")) || (vehicleName.Contains("Motor")) || (vehicleName.Contains("ICC")) || (vehicleName.Contains("PBR")) || (vehicleName.Contains("Sport")) || (vehicleName.Contains("Truck"));
 	}
 	public void Previous(){
 		objects[activeObjectIdx].SetActive(false);
