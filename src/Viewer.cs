@@ -117,7 +117,6 @@ public class Viewer : MonoBehaviour {
 			if(index == 5){
 				Color col = new Color();
 				ColorUtility.TryParseHtmlString("#B98600FF", out col);
-				ColorUtility.TryParseHtmlString("#B98600FF", out col);
 				car_rims_materials[3].color = col;
 				car_rims_materials[4].color = col;
 			}
@@ -139,7 +138,6 @@ public class Viewer : MonoBehaviour {
 			}
 			if(index == 5){
 				Color col = new Color();
-				ColorUtility.TryParseHtmlString("#B98600FF", out col);
 				ColorUtility.TryParseHtmlString("#B98600FF", out col);
 				GetMaterialForCarRim(activeObject.transform.name).color = col;
 			}
@@ -178,7 +176,6 @@ public class Viewer : MonoBehaviour {
 			if(index == 5){
 				Color col = new Color();
 				ColorUtility.TryParseHtmlString("#B98600FF", out col);
-				ColorUtility.TryParseHtmlString("#B98600FF", out col);
 				car_materials[3].color = col;
 				car_materials[4].color = col;
 			}
@@ -200,7 +197,6 @@ public class Viewer : MonoBehaviour {
 			}
 			if(index == 5){
 				Color col = new Color();
-				ColorUtility.TryParseHtmlString("#B98600FF", out col);
 				ColorUtility.TryParseHtmlString("#B98600FF", out col);
 				GetMaterialForCar(activeObject.transform.name).color = col;
 			}
