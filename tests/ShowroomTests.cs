@@ -204,7 +204,7 @@ public class LevelTests : SceneTest
     }
 
     [Fact]
-    public void TheSixthVehicleReplacesAnEarlierChoiceInEveryLevel()
+    public void TheSixthVehicleReplacesAnEarlierLevelChoice()
     {
         Launch();
         var viewer = Get<Viewer>("Viewer");
